@@ -94,10 +94,9 @@ public class PanelShowPriceScript : MonoBehaviour {
 	{
 		if(curr_state == state.wake_up && settings.emerald >= 7){
 			panelSleep.pay_wake_up();
-			// At tutorial step 12 nothing is charged; otherwise 3 gems are taken, though 7 are
-			// required to pass the check.
+			// At tutorial step 12 nothing is charged; otherwise the 7 gems of the price are taken.
 			if(PlayerPrefs.GetInt("tutorial",0) !=12){
-				settings.emerald -= 3;
+				settings.emerald -= 7;
 			}
 		}else if(curr_state == state.wake_up){
 			tweenScale.Toggle();
