@@ -105,6 +105,6 @@ public class PanelSettingsScript : MonoBehaviour
 
 	public void ShareDailyKitten()
 	{		
-			EtceteraAndroid.shareWithNativeShareIntent (LanguageScript.get_string (2) +" https://play.google.com/store/apps/details?id=com.zenvatragames.dailykitten", string.Empty, string.Empty+LanguageScript.get_string(21), null);
+			EtceteraAndroid.shareWithNativeShareIntent (LanguageScript.get_string (2) +" https://play.google.com/store/apps/details?id=com.zenvatragames.dailykitten", string.Empty, LanguageScript.get_string(21), null);
 	}
 }
