@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PanelInAppScript : MonoBehaviour {
 	
-	// False on the store build that reports achievements.
+	// True on the Amazon build, which reports no achievements.
 	public static bool amazon = false;
 	
 	private TweenScale tweenScale;
